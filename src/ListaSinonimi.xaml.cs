@@ -54,7 +54,7 @@ namespace SelnoTra
             // This is obtained before any filter runs, because every filter queries it.
             _connection = DependencyService.Get<ISQLiteDb>().GetConnection();
             // Enables Android fast scrolling on the grouped list.
-            ListView.SetIsFastScrollEnabled(paroleListView.On<Xamarin.Forms.PlatformConfiguration.Android>(), true);
+            Xamarin.Forms.PlatformConfiguration.AndroidSpecific.ListView.SetIsFastScrollEnabled(paroleListView.On<Xamarin.Forms.PlatformConfiguration.Android>(), true);
             nessunPreferito.IsVisible = false;
 
             // The handlers are called directly with null sender and args, which they never read.

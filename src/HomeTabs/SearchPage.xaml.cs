@@ -108,7 +108,7 @@ namespace SelnoTra.HomeTabs
             }
 
             Sinonimo li = e.SelectedItem as Sinonimo;
-            await Navigation.PushAsync(new HomeTabs.DettaglioSinonimo(li, false)); // apro la pagina di dettaglio del sinonimo
+            await Navigation.PushAsync(new DettaglioSinonimo(li, false)); // apro la pagina di dettaglio del sinonimo
             // Clearing the selection lets the same row be tapped again, and the null event this
             // raises is stopped by the check above.
             recentiListView.SelectedItem = null;

@@ -19,7 +19,7 @@ namespace SelnoTra.MarkupExtensions
             if (string.IsNullOrWhiteSpace(ResourceId))
                 return null;
 
-            return ImageSource.FromResource(ResourceId, null);
+            return ImageSource.FromResource(ResourceId, typeof(EmbeddedImage));
         }
     }
 }
