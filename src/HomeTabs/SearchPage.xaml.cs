@@ -67,17 +67,18 @@ namespace SelnoTra.HomeTabs
         {
             // Reloads only when the serialized list differs from the stored text. Each word is
             // looked up in the table named by its first character, so "casa" is read from table c.
-            // Its first row is inserted at index 0, so a stored ["a","b"] lists b above a.
+            // Its first row is inserted at index 0, so a stored ["a","b"] lists b above a. Each call
+            // fills a list of its own, so the constructor's and OnAppearing's calls add no rows twice.
             if (JsonConvert.SerializeObject(recentiList) != Modelli.Risorse.Recenti)
             {
                 _recenti = JsonConvert.DeserializeObject<ObservableCollection<string>>(Modelli.Risorse.Recenti);
-                recentiList.Clear();
+                var lista = new ObservableCollection<Sinonimo>();
                 foreach (var word in _recenti)
                 {
                     var q = await _connection.QueryAsync<Sinonimo>("select * from " + word[0] + " where li = ?", word);
-                    recentiList.Insert(0, q[0]);
+                    lista.Insert(0, q[0]);
                 }
-                recentiListView.ItemsSource = recentiList;
+                recentiListView.ItemsSource = recentiList = lista;
             }
         }
 
