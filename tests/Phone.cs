@@ -1,6 +1,7 @@
 // Drives the app as a person would, through the headless platform: each test starts it afresh in
 // a data folder of its own, and waits for what the pages load in the background.
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -37,7 +38,7 @@ namespace SelnoTra.Tests
         {
             for (var waited = 0; !condition(); waited++)
             {
-                Assert.True(waited < 200, "timed out");
+                Assert.True(waited < 200, "timed out on " + HeadlessForms.HeadlessPlatform.CurrentPage);
                 Thread.Sleep(50);
             }
         }
@@ -47,10 +48,23 @@ namespace SelnoTra.Tests
         public static void Open(this App app, string drawerEntry)
         {
             var screen = (MainScreen)app.MainPage;
-            screen.FindByName<ListView>("navigationDrawerList").SelectedItem = screen.DrawerMenuList.First(item => item.Title == drawerEntry);
+            screen.FindByName<ListView>("navigationDrawerList").Pick(screen.DrawerMenuList.First(item => item.Title == drawerEntry));
         }
 
-        public static void Pick(this ListView list, object item) => list.SelectedItem = item;
+        /// <summary>Taps the row of an item, as the list's renderer reports it.</summary>
+        public static void Pick(this ListView list, object item)
+        {
+            var rows = list.ItemsSource.Cast<object>().ToList();
+            if (!list.IsGroupingEnabled)
+            {
+                list.NotifyRowTapped(0, rows.IndexOf(item));
+                return;
+            }
+            var group = rows.FindIndex(row => ((IEnumerable)row).Cast<object>().Contains(item));
+            list.NotifyRowTapped(group, ((IEnumerable)rows[group]).Cast<object>().ToList().IndexOf(item));
+        }
+
+        public static void Back() => Current.Navigation.PopAsync();
 
         public static void Click(this Page page, string toolbarText) =>
             ((IMenuItemController)page.ToolbarItems.First(item => item.Text == toolbarText)).Activate();
