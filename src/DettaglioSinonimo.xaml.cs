@@ -340,13 +340,10 @@ namespace SelnoTra
                         int j = 0;
                         if ((int.TryParse(indice, out j)))
                         {
-                            // The zero-padding is kept by replacing only as many trailing
-                            // characters as the new number has digits: "0042" parses to 42 and
-                            // becomes 41; removing the last two characters leaves "00", so newli
-                            // is "0041".
+                            // The new number is zero-padded to the old width: "0042" becomes
+                            // "0041", and "0010" becomes "0009".
                             j--;
-                            indice = indice.Remove(indice.Length - j.ToString().Length, j.ToString().Length);
-                            newli = indice + j.ToString();
+                            newli = j.ToString().PadLeft(indice.Length, '0');
                         }
                     }
                     if (totalX < -150)
@@ -355,8 +352,7 @@ namespace SelnoTra
                         if ((int.TryParse(indice, out i)))
                         {
                             i++;
-                            indice = indice.Remove(indice.Length - i.ToString().Length, i.ToString().Length);
-                            newli = indice + i.ToString();
+                            newli = i.ToString().PadLeft(indice.Length, '0');
                         }
                     }
                     // With neither threshold passed, newli stays "" and the query looks for the
@@ -479,8 +475,7 @@ namespace SelnoTra
                     if ((int.TryParse(indice, out i)))
                     {
                         i--;
-                        indice = indice.Remove(indice.Length - i.ToString().Length, i.ToString().Length);
-                        newli = indice + i.ToString();
+                        newli = i.ToString().PadLeft(indice.Length, '0');
                     }
                 }
                 else if (e.Url == "http://lemmasuccessivo.it/")
@@ -489,8 +484,7 @@ namespace SelnoTra
                     if ((int.TryParse(indice, out j)))
                     {
                         j++;
-                        indice = indice.Remove(indice.Length - j.ToString().Length, j.ToString().Length);
-                        newli = indice + j.ToString();
+                        newli = j.ToString().PadLeft(indice.Length, '0');
                     }
                 }
                 //RISCAPA PAGINA DETTAGLIO
