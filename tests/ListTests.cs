@@ -8,6 +8,16 @@ namespace SelnoTra.Tests
 {
     public class ListTests
     {
+        /// <summary>Starts the app once the home tab's own Elenco has finished loading, since a
+        /// second Elenco shows the same groups while the first one still fills them.</summary>
+        static App Start(bool freshData = true)
+        {
+            var app = Phone.Start(freshData);
+            var elenco = (ListaSinonimi)((TabbedPage)Phone.Shows<HomeTabs.HomeMain>().Parent).Children[2];
+            Phone.Until(() => !elenco.View<ActivityIndicator>("preloader").IsRunning);
+            return app;
+        }
+
         static List<AlphabeticGroup> Groups(ListaSinonimi page)
         {
             var list = page.View<ListView>("paroleListView");
@@ -34,7 +44,7 @@ namespace SelnoTra.Tests
         [Fact]
         public void ElencoGroupsEveryEntryUnderItsLetter()
         {
-            var app = Phone.Start();
+            var app = Start();
             app.Open("Elenco");
             var groups = Groups(Phone.Shows<ListaSinonimi>());
             Assert.Equal(26, groups.Count);
@@ -48,7 +58,7 @@ namespace SelnoTra.Tests
         [Fact]
         public void TheStarAddsAndRemovesAFavouriteThatPreferitiListsUntilCleared()
         {
-            var app = Phone.Start();
+            var app = Start();
             app.Open("Elenco");
             foreach (var word in new[] { "casa", "abile", "triste" })
             {
@@ -63,7 +73,7 @@ namespace SelnoTra.Tests
             Assert.Equal("ic_star_border_black_24dp.png", triste.ToolbarItems[0].Icon.File);
 
             app.SendSleep();
-            app = Phone.Start(freshData: false);
+            app = Start(freshData: false);
             app.Open("Elenco");
             Assert.Equal("star_gold.png", OpenFromElenco("abile").ToolbarItems[0].Icon.File);
             app.Open("Preferiti");
@@ -82,7 +92,7 @@ namespace SelnoTra.Tests
         [Fact]
         public void EachOpenedEntryIsRecordedAndCronologiaListsThemNewestFirstUntilCleared()
         {
-            var app = Phone.Start();
+            var app = Start();
             app.Open("Elenco");
             foreach (var word in new[] { "abile", "casa", "abile" })
             {
