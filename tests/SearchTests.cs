@@ -43,6 +43,9 @@ namespace SelnoTra.Tests
 
             Results(search, "a");
             Assert.False(search.View<Label>("contatoreParoleInLista").IsVisible);
+
+            Assert.Empty(Results(search, "zo").ItemsSource.Cast<Sinonimo>());
+            Assert.Equal("0 risultati", search.View<Label>("contatoreParoleInLista").Text);
         }
 
         [Fact]
