@@ -1,13 +1,12 @@
 /*
  * Stand-in for the platform services a Xamarin.Forms platform sets in Device.PlatformServices:
  * main-thread calls run inline, timers run on a background timer, the assemblies are those loaded,
- * and named font sizes are those of a phone. What no renderer-less host can do is not supported.
+ * and named font sizes are those of a phone. What needs a renderer, a network or a device is not
+ * supported.
  */
 using System;
 using System.IO;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -25,17 +24,7 @@ namespace HeadlessForms
 
         public void BeginInvokeOnMainThread(Action action) => action();
 
-        public Ticker CreateTicker() => throw new NotSupportedException("No animations without a renderer");
-
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-
-        public string GetHash(string input)
-        {
-            using (var sha = SHA256.Create())
-                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(input))).Replace("-", "");
-        }
-
-        public string GetMD5Hash(string input) => GetHash(input);
 
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
         {
@@ -54,22 +43,28 @@ namespace HeadlessForms
             }
         }
 
-        public Color GetNamedColor(string name) => Color.Default;
-
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException("No network here");
-
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage here");
-
-        public void OpenUriAction(Uri uri) => Console.WriteLine("Open: " + uri);
-
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
             timer = new Timer(_ => { if (!callback()) timer.Dispose(); }, null, interval, interval);
         }
 
-        public void QuitApplication() { }
+        public Ticker CreateTicker() => throw new NotSupportedException("no animations without a renderer");
 
-        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+        public string GetHash(string input) => throw new NotSupportedException();
+
+        public string GetMD5Hash(string input) => throw new NotSupportedException();
+
+        public Color GetNamedColor(string name) => throw new NotSupportedException();
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException("no network here");
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+
+        public void OpenUriAction(Uri uri) => throw new NotSupportedException();
+
+        public void QuitApplication() => throw new NotSupportedException();
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException("no renderer to measure with");
     }
 }
