@@ -10,7 +10,7 @@ namespace SelnoTra.Tests
         static DettaglioSinonimo Open(App app, string word)
         {
             app.Open("Cerca");
-            ((RelativeLayout)Phone.Shows<HomeTabs.SearchPage>().Content).Children.OfType<SearchBar>().Single().SetValue(VisualElement.IsFocusedPropertyKey, true);
+            SearchTests.FocusSearchBar();
             return Search(word);
         }
 

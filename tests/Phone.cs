@@ -16,10 +16,18 @@ namespace SelnoTra.Tests
 {
     static class Phone
     {
+        static readonly string DataFolders = Path.Combine(Path.GetTempPath(), "selnotra-tests");
+
+        static Phone()
+        {
+            if (Directory.Exists(DataFolders))
+                Directory.Delete(DataFolders, true);
+        }
+
         public static App Start(bool freshData = true)
         {
             if (freshData)
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "selnotra-tests", Guid.NewGuid().ToString("N")));
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(DataFolders, Guid.NewGuid().ToString("N")));
             HeadlessPlatform.Init();
             var app = new App();
             HeadlessPlatform.Start(app);

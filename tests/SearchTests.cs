@@ -16,7 +16,7 @@ namespace SelnoTra.Tests
             return FocusSearchBar();
         }
 
-        static SearchPageList FocusSearchBar()
+        internal static SearchPageList FocusSearchBar()
         {
             var searchBar = ((RelativeLayout)Phone.Shows<SearchPage>().Content).Children.OfType<SearchBar>().Single();
             searchBar.SetValue(VisualElement.IsFocusedPropertyKey, false);
