@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using HeadlessForms;
 using SelnoTra;
 using SelnoTra.HomeTabs;
@@ -22,8 +21,7 @@ try
     var tabs = (HomeTab)((NavigationPage)screen.Detail).CurrentPage;
     var home = (HomeMain)tabs.Children[0];
     var text = home.FindByName<Label>("textOfTheDay");
-    for (var waited = 0; text.FormattedText == null && waited < 100; waited++)
-        Thread.Sleep(100);
+    HeadlessPlatform.RunUntil(() => text.FormattedText != null, TimeSpan.FromSeconds(10));
 
     Console.WriteLine("Menu: " + string.Join(", ", screen.DrawerMenuList.Select(item => item.Title)));
     Console.WriteLine("Scheda: " + tabs.CurrentPage.Title);

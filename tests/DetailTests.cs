@@ -68,7 +68,7 @@ namespace SelnoTra.Tests
             var detail = Open(Phone.Start(), "abbandonare");
             detail.Follow("http://lemmaprecedente.it/");
             ((StackLayout)detail.Content).Children[0].Swipe(100, 0);
-            System.Threading.Thread.Sleep(300);
+            Phone.Settle();
             Assert.Same(detail, Phone.Current);
         }
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using HeadlessForms;
 using SelnoTra;
 using Xamarin.Forms;
@@ -26,6 +25,7 @@ namespace SelnoTra.Tests
 
         public static App Start(bool freshData = true)
         {
+            Settle(); // what an earlier test left running ends with its app
             if (freshData)
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(DataFolders, Guid.NewGuid().ToString("N")));
             HeadlessPlatform.Init();
@@ -42,14 +42,11 @@ namespace SelnoTra.Tests
             return (T)Current;
         }
 
-        public static void Until(Func<bool> condition)
-        {
-            for (var waited = 0; !condition(); waited++)
-            {
-                Assert.True(waited < 200, "timed out on " + HeadlessForms.HeadlessPlatform.CurrentPage);
-                Thread.Sleep(50);
-            }
-        }
+        public static void Until(Func<bool> condition) =>
+            Assert.True(HeadlessPlatform.RunUntil(condition, TimeSpan.FromSeconds(10)), "timed out on " + Current);
+
+        /// <summary>Lets the main thread run what comes in for a moment, for what must not change.</summary>
+        public static void Settle() => HeadlessPlatform.RunUntil(() => false, TimeSpan.FromMilliseconds(300));
 
         public static T View<T>(this Page page, string name) => page.FindByName<T>(name);
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using SelnoTra.HomeTabs;
 using SelnoTra.Modelli;
 using Xamarin.Forms;
@@ -78,7 +77,7 @@ namespace SelnoTra.Tests
             var page = Phone.Shows<SearchPage>();
             var recenti = page.View<ListView>("recentiListView");
             Phone.Until(() => (recenti.ItemsSource as IEnumerable<Sinonimo>)?.Count() == 2);
-            Thread.Sleep(300);
+            Phone.Settle();
             Assert.Equal(new[] { "casa", "bello" }, recenti.ItemsSource.Cast<Sinonimo>().Select(s => s.lm));
             Assert.False(page.View<Label>("nessunRecenti").IsVisible);
 

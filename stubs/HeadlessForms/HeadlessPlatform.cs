@@ -25,8 +25,10 @@ namespace HeadlessForms
         /// through the drawer's detail, the navigation stack and the current tab.</summary>
         public static Page CurrentPage => shown.LastOrDefault();
 
+        /// <summary>Sets up the platform, with the calling thread as the phone's main thread.</summary>
         public static void Init()
         {
+            MainLoop.Instance.Enter();
             Device.PlatformServices = new HeadlessPlatformServices();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResources>();
@@ -38,6 +40,10 @@ namespace HeadlessForms
                 alert.SetResult(true);
             });
         }
+
+        /// <summary>Runs what is queued for the main thread until the condition holds; false if it
+        /// still does not after the timeout.</summary>
+        public static bool RunUntil(Func<bool> condition, TimeSpan timeout) => MainLoop.Instance.RunUntil(condition, timeout);
 
         /// <summary>Shows the app's main page and sends it start, as a platform head does.</summary>
         public static void Start(Application application)

@@ -1,10 +1,11 @@
 /*
  * Stand-in for the platform services a Xamarin.Forms platform sets in Device.PlatformServices:
- * main-thread calls run inline, timers run on a background timer, the assemblies are those loaded,
+ * main-thread calls and timer ticks are queued on the main loop, the assemblies are those loaded,
  * and named font sizes are those of a phone. What needs a renderer, a network or a device is not
  * supported.
  */
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -16,13 +17,13 @@ namespace HeadlessForms
 {
     class HeadlessPlatformServices : IPlatformServices
     {
-        public bool IsInvokeRequired => false;
+        public bool IsInvokeRequired => !MainLoop.Instance.IsMainThread;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public string RuntimePlatform => Device.Android;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action) => MainLoop.Instance.Post(_ => action(), null);
 
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
@@ -46,7 +47,7 @@ namespace HeadlessForms
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ => { if (!callback()) timer.Dispose(); }, null, interval, interval);
+            timer = new Timer(_ => BeginInvokeOnMainThread(() => { if (!callback()) timer.Dispose(); }), null, interval, interval);
         }
 
         public Ticker CreateTicker() => throw new NotSupportedException("no animations without a renderer");
@@ -66,5 +67,42 @@ namespace HeadlessForms
         public void QuitApplication() => throw new NotSupportedException();
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException("no renderer to measure with");
+    }
+
+    /// <summary>
+    /// The phone's main thread: what the platform or an awaited task hands back to it is queued,
+    /// and runs one at a time on the thread that set up the platform, while that thread waits.
+    /// </summary>
+    class MainLoop : SynchronizationContext
+    {
+        public static readonly MainLoop Instance = new MainLoop();
+        readonly BlockingCollection<(SendOrPostCallback callback, object state)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+        Thread mainThread;
+
+        public bool IsMainThread => Thread.CurrentThread == mainThread;
+
+        public void Enter()
+        {
+            mainThread = Thread.CurrentThread;
+            SetSynchronizationContext(this);
+        }
+
+        public override void Post(SendOrPostCallback callback, object state) => queue.Add((callback, state));
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        public bool RunUntil(Func<bool> condition, TimeSpan timeout)
+        {
+            var end = DateTime.UtcNow + timeout;
+            while (!condition())
+            {
+                var left = end - DateTime.UtcNow;
+                if (left <= TimeSpan.Zero)
+                    return false;
+                if (queue.TryTake(out var work, left))
+                    work.callback(work.state);
+            }
+            return true;
+        }
     }
 }
