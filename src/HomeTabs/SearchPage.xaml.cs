@@ -68,7 +68,8 @@ namespace SelnoTra.HomeTabs
             // Reloads only when the serialized list differs from the stored text. Each word is
             // looked up in the table named by its first character, so "casa" is read from table c.
             // Its first row is inserted at index 0, so a stored ["a","b"] lists b above a. Each call
-            // fills a list of its own, so the constructor's and OnAppearing's calls add no rows twice.
+            // reads into a list of its own and only then refills the shared one, so the
+            // constructor's and OnAppearing's calls add no rows twice.
             if (JsonConvert.SerializeObject(recentiList) != Modelli.Risorse.Recenti)
             {
                 _recenti = JsonConvert.DeserializeObject<ObservableCollection<string>>(Modelli.Risorse.Recenti);
@@ -78,7 +79,10 @@ namespace SelnoTra.HomeTabs
                     var q = await _connection.QueryAsync<Sinonimo>("select * from " + word[0] + " where li = ?", word);
                     lista.Insert(0, q[0]);
                 }
-                recentiListView.ItemsSource = recentiList = lista;
+                recentiList.Clear();
+                foreach (var sinonimo in lista)
+                    recentiList.Add(sinonimo);
+                recentiListView.ItemsSource = recentiList;
             }
         }
 
