@@ -45,6 +45,10 @@ namespace SelnoTra.Tests
 
             Assert.Empty(Results(search, "zo").ItemsSource.Cast<Sinonimo>());
             Assert.Equal("0 risultati", search.View<Label>("contatoreParoleInLista").Text);
+
+            Results(search, "a");
+            Assert.Empty(Results(search, "èr").ItemsSource.Cast<Sinonimo>());
+            Assert.Equal("0 risultati", search.View<Label>("contatoreParoleInLista").Text);
         }
 
         [Fact]

@@ -59,8 +59,12 @@ namespace SelnoTra.HomeTabs
             }
            
             // Typing "cas" queries table c with the pattern "cas%", which matches headwords in lm
-            // that begin with cas.
-            _sinonimi = await _connection.QueryAsync<Sinonimo>("select * from " + lemma[0] + " where lm LIKE ?", lemma + "%");
+            // that begin with cas. Text whose first character is not a letter a-z names no table
+            // and matches nothing; results for text that has changed meanwhile are dropped.
+            var tabella = char.ToLowerInvariant(lemma[0]);
+            _sinonimi = tabella >= 'a' && tabella <= 'z' ? await _connection.QueryAsync<Sinonimo>("select * from " + tabella + " where lm LIKE ?", lemma + "%") : new List<Sinonimo>();
+            if (searchBar.Text != lemma)
+                return;
             var sinonimiFiltrati = new List<Sinonimo>(_sinonimi);
             paroleListView.ItemsSource = sinonimiFiltrati;
 
@@ -77,6 +81,7 @@ namespace SelnoTra.HomeTabs
                 return;
             
             var selectedLemma = e.SelectedItem as Sinonimo;
+            _recenti.Remove(selectedLemma.li);
             _recenti.Add(selectedLemma.li);
             string daSalvare = JsonConvert.SerializeObject(_recenti);
             Modelli.Risorse.Recenti = daSalvare;
