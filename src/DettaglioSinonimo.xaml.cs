@@ -142,14 +142,19 @@ namespace SelnoTra
 
             // Matches "v." followed by comma-separated words, but not the abbreviations "v. tr.",
             // "v. intr." and "v. rifl.". It runs on the finished HTML, so links are added after
-            // formatting.
+            // formatting. Only the words inside each match become links, the last match first so
+            // the positions of the earlier ones still hold.
             Regex regexV = new Regex(@"v\.\s?(?!tr\.)(?!intr\.)(?!rifl\.)(\w+((,\s\w+)?)+)");
-            foreach (Match match in regexV.Matches(lemmaHTML))
+            foreach (Match match in regexV.Matches(lemmaHTML).Cast<Match>().Reverse())
             {
                 String[] split = match.Value.Replace(" ", "").Replace("v.", "").Split(',');
+                int posizione = match.Groups[1].Index;
                 foreach (String itm in split)
                 {
-                    lemmaHTML = lemmaHTML.Replace(itm, "<a href='http://riferimento.it/?" + itm + "'>" + itm + "</a>");
+                    posizione = lemmaHTML.IndexOf(itm, posizione, StringComparison.Ordinal);
+                    string link = "<a href='http://riferimento.it/?" + itm + "'>" + itm + "</a>";
+                    lemmaHTML = lemmaHTML.Remove(posizione, itm.Length).Insert(posizione, link);
+                    posizione += link.Length;
                 }
             }
             #endregion

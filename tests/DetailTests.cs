@@ -43,6 +43,10 @@ namespace SelnoTra.Tests
             detail.Follow("http://riferimento.it/?trascurare");
             Shown("t_000001");
             Assert.Same(detail, Phone.Current.Navigation.NavigationStack[^2]);
+
+            Phone.Back();
+            Phone.Back();
+            Assert.Contains("↔ inabile, v. <a href='http://riferimento.it/?abile'>abile</a>", Search("bravo").Html());
         }
 
         [Fact]

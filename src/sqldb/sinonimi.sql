@@ -41,7 +41,7 @@ INSERT INTO a VALUES
 ('a_000012', 'attento', '§<Sattento S><Eagg.E> vigile, concentrato, scrupoloso. ↔ distratto, v. accorto');
 INSERT INTO b VALUES
 ('b_000001', 'bello', '§<Sbello S><Eagg.E> 1. grazioso, leggiadro, avvenente. 2. pregevole, riuscito. ↔ brutto.'),
-('b_000002', 'bravo', '§<Sbravo S><Eagg.E> capace, valente, esperto. v. abile'),
+('b_000002', 'bravo', '§<Sbravo S><Eagg.E> capace, valente, esperto. ↔ inabile, v. abile'),
 ('b_000003', 'buono', '§<Sbuono S><Eagg.E> 1. benevolo, gentile, mite. 2. gustoso, saporito. ↔ cattivo.');
 INSERT INTO c VALUES
 ('c_000001', 'casa', '§<Scasa S><Es. f.E> dimora, alloggio, tetto; ≈ focolare. v. abitazione'),
