@@ -49,7 +49,7 @@ namespace SelnoTra
         string lemmaHTML = "";
         /// <summary>
         /// Gesture state shared across handler calls: totalX and totalY hold the last Running
-        /// offset of the two pans, and totalScale the last pinch scale.
+        /// offset of the two pans, and totalScale the pinch's scale so far.
         /// </summary>
         double totalX, totalY, totalScale;
 
@@ -377,19 +377,20 @@ namespace SelnoTra
         }
 
         /// <summary>
-        /// A pinch resizes the text by one step per gesture: on Completed the last Scale is
-        /// compared to 1, so larger enlarges, smaller reduces and exactly 1 does nothing.
+        /// A pinch resizes the text by one step per gesture: each update's Scale is relative to
+        /// the one before, so their product is the scale so far, and on Completed it is compared
+        /// to 1: larger enlarges, smaller reduces and exactly 1 does nothing.
         /// </summary>
         private void PinchGestureRecognizer_PinchUpdated(object sender, PinchGestureUpdatedEventArgs e)
         {
             switch (e.Status)
             {
                 case GestureStatus.Started:
-                    totalScale = 0;
+                    totalScale = 1;
                     break;
 
                 case GestureStatus.Running:
-                    totalScale = e.Scale;
+                    totalScale *= e.Scale;
                     // Zeroing totalX stops a pan that completes along with the pinch from also
                     // triggering neighbour navigation.
                     totalX = 0;
@@ -502,16 +503,16 @@ namespace SelnoTra
                 catch { }
             }
 
-            // Cross-reference link: the word after "?" is lowercased and looked up by lm in the
-            // table named by its first character. The match is pushed on top, keeping this page in
-            // the stack.
+            // Cross-reference link: the word after "?" is decoded, lowercased and looked up by lm
+            // in the table named by its first character. The match is pushed on top, keeping this
+            // page in the stack; a word with no table or no entry leaves the page as it is.
             if (e.Url.Contains("http://riferimento.it/?"))
             {
-                string lemmaDaCercare = e.Url.Replace("http://riferimento.it/?", "");
+                string lemmaDaCercare = Uri.UnescapeDataString(e.Url.Replace("http://riferimento.it/?", ""));
                 lemmaDaCercare = lemmaDaCercare.ToLower();
-                var sinonimi = await _connection.QueryAsync<Sinonimo>("select * from " + lemmaDaCercare[0] + " where lm = ?", lemmaDaCercare);
                 try
                 {
+                    var sinonimi = await _connection.QueryAsync<Sinonimo>("select * from " + lemmaDaCercare[0] + " where lm = ?", lemmaDaCercare);
                     await Navigation.PushAsync(new DettaglioSinonimo(sinonimi[0]));
                 }
                 catch { }

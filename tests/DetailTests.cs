@@ -71,6 +71,7 @@ namespace SelnoTra.Tests
         {
             var detail = Open(Phone.Start(), "abbandonare");
             detail.Follow("http://lemmaprecedente.it/");
+            detail.Follow("http://riferimento.it/?èra");
             ((StackLayout)detail.Content).Children[0].Swipe(100, 0);
             Phone.Settle();
             Assert.Same(detail, Phone.Current);
