@@ -43,7 +43,7 @@ namespace SelnoTra.Tests
 
             Risorse.CurrentDayIndex = DateTime.Now.DayOfYear - 1;
             app.SendSleep();
-            Phone.Start(freshData: false);
+            app = Phone.Start(freshData: false);
             home = Phone.Shows<HomeMain>();
             Assert.Equal(words.Select(w => w.Id), Words().Select(w => w.Id));
             WordShown(home, words[1].Id);
@@ -51,6 +51,13 @@ namespace SelnoTra.Tests
             Risorse.CurrentWordOfTheDay = words.Count - 1;
             ((IButtonController)home.View<Button>("provaParolaDelGiornoButton")).SendClicked();
             WordShown(home, words[0].Id);
+
+            words[1].Id = "a_999999";
+            Risorse.RandomizedWordOfTheDayList = JsonConvert.SerializeObject(words);
+            Risorse.CurrentDayIndex = DateTime.Now.DayOfYear - 1;
+            app.SendSleep();
+            Phone.Start(freshData: false);
+            WordShown(Phone.Shows<HomeMain>(), words[2].Id);
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace SelnoTra.HomeTabs
 	using System.Reflection;
 	using System.Text.RegularExpressions;
 	using System.Linq;
+	using System.Threading.Tasks;
 	using Newtonsoft.Json;
     using SelnoTra.Modelli;
 
@@ -46,21 +47,25 @@ namespace SelnoTra.HomeTabs
 			_thisDay = DateTime.Now.DayOfYear;
 
 			// If generation throws, the day number is bumped by one and generation is run once
-			// more.
-			try
+			// more; the generation is awaited so that its exceptions reach the catch.
+			async void Genera()
 			{
-				GenerateWordOfTheDay();
+				try
+				{
+					await GenerateWordOfTheDay();
+				}
+				catch (Exception)
+				{
+					_thisDay++;
+					await GenerateWordOfTheDay();
+				}
 			}
-			catch (Exception)
-			{
-				_thisDay++;
-				GenerateWordOfTheDay();
-			}
+			Genera();
 		}
 
 
 		#region PAROLA DEL GIORNO
-		async void GenerateWordOfTheDay()
+		async Task GenerateWordOfTheDay()
 		{
 			// The list is reshuffled when none has been stored yet or the stored AppVersion
 			// differs from 1.02. Setting both markers afterwards makes later runs reuse the same
@@ -196,11 +201,11 @@ namespace SelnoTra.HomeTabs
 		/// The handler for the hidden test button, which advances to the next entry by faking a new
 		/// day.
 		/// </summary>
-		void ProvaParoleDelGiorno(object sender, System.EventArgs e)
+		async void ProvaParoleDelGiorno(object sender, System.EventArgs e)
 		{
 			_thisDay++;
 
-			GenerateWordOfTheDay();
+			await GenerateWordOfTheDay();
 		}
 
 		public class wordOfTheDayJson
