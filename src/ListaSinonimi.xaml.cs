@@ -165,6 +165,11 @@ namespace SelnoTra
                         _alphaGroupTutti[i].Add(s);
                 }
 
+                // A filter chosen while the tables were read keeps its own list; the filled cache
+                // serves the next time.
+                if (status != 0)
+                    return;
+
                 // The list is bound only after all 26 tables are read, so the spinner started by
                 // GestisciCambioFiltri stays visible until then.
                 paroleListView.ItemsSource = _alphaGroupTutti;
