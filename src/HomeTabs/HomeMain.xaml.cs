@@ -24,7 +24,7 @@ namespace SelnoTra.HomeTabs
     using SelnoTra.Modelli;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-	public partial class HomeMain : global::Xamarin.Forms.ContentPage
+	public partial class HomeMain : ContentPage
 	{
 		// fields for saving/changing word of the day
 
@@ -68,9 +68,9 @@ namespace SelnoTra.HomeTabs
 		async Task GenerateWordOfTheDay()
 		{
 			// The list is reshuffled when none has been stored yet or the stored AppVersion
-			// differs from 1.02. Setting both markers afterwards makes later runs reuse the same
-			// order.
-			if (!Risorse.RandomizedWordOfTheDay || Risorse.AppVersion!=1.02)
+			// differs from Risorse.NewVersion. Setting both markers afterwards makes later runs
+			// reuse the same order.
+			if (!Risorse.RandomizedWordOfTheDay || Risorse.AppVersion != Risorse.NewVersion)
 			{
 				var stream = typeof(HomeMain).GetTypeInfo().Assembly.GetManifestResourceStream("SelnoTra.sqldb.wordOfTheDay.json");
 				string TextToRead = "";
@@ -80,7 +80,7 @@ namespace SelnoTra.HomeTabs
 				}
 				Risorse.RandomizedWordOfTheDayList = JsonConvert.SerializeObject(Shuffle( JsonConvert.DeserializeObject<List<wordOfTheDayJson>>(TextToRead)));
 				Risorse.RandomizedWordOfTheDay = true;
-				Risorse.AppVersion = 1.02;
+				Risorse.AppVersion = Risorse.NewVersion;
 			}
 
 			_wordOfTheDayList = JsonConvert.DeserializeObject<List<wordOfTheDayJson>>(Risorse.RandomizedWordOfTheDayList);
@@ -181,7 +181,7 @@ namespace SelnoTra.HomeTabs
 		/// Shuffles in place by swapping each position from the end with a random earlier or equal
 		/// one (Fisher–Yates), and returns the same list.
 		/// </summary>
-		public static List<wordOfTheDayJson> Shuffle< wordOfTheDayJson>(List<wordOfTheDayJson> list)
+		public static List<T> Shuffle<T>(List<T> list)
 		{
 			Random random = new Random();
 			int n = list.Count;
@@ -189,7 +189,7 @@ namespace SelnoTra.HomeTabs
 			{
 				n--;
 				int k = random.Next(n + 1);
-				wordOfTheDayJson value = list[k];
+				T value = list[k];
 				list[k] = list[n];
 				list[n] = value;
 			}
@@ -212,7 +212,6 @@ namespace SelnoTra.HomeTabs
 		{
 			public string Id { get; set;}
 			public string ImgPath { get; set; }
-			public wordOfTheDayJson() { }
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace SelnoTra.HomeTabs
 	using System.Runtime.CompilerServices;
 
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	public partial class HomeTab : global::Xamarin.Forms.TabbedPage
+	public partial class HomeTab : TabbedPage
 	{
 		public HomeTab(int page)
 		{
