@@ -74,14 +74,14 @@ namespace SelnoTra
 
             NavigationPage.SetTitleIcon(this, "icon.png");
 
-            var prefNull = new List<string> ();
+            var listaPreferiti = new List<string> ();
 
             // A non-empty value that is not valid JSON makes DeserializeObject throw inside the
             // constructor. A JSON literal null yields null, which the check below skips.
             if (!string.IsNullOrWhiteSpace (Preferiti)) {
-                prefNull = JsonConvert.DeserializeObject<List<string>> (Preferiti);
-                if (prefNull != null && prefNull.Any()){
-                    foreach(var id in prefNull){
+                listaPreferiti = JsonConvert.DeserializeObject<List<string>> (Preferiti);
+                if (listaPreferiti != null && listaPreferiti.Any()){
+                    foreach(var id in listaPreferiti){
                         Console.WriteLine(id);
                     }
                 }
@@ -140,13 +140,13 @@ namespace SelnoTra
                     }
                 case "Geosinonimi":
                     {
-                        p = (Page)Activator.CreateInstance(typeof(GeosinonimiHomeTabs));
+                        p = new GeosinonimiHomeTabs();
                         Detail = new NavigationPage(p);
                         break;
                     }
                 case "Info":
                     {
-                        p = (Page)Activator.CreateInstance(typeof(InfoPage));
+                        p = new InfoPage();
                         Detail = new NavigationPage(p);
                         break;
                     }
