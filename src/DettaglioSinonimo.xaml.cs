@@ -159,7 +159,7 @@ namespace SelnoTra
             }
             #endregion
 
-            var assembly = IntrospectionExtensions.GetTypeInfo(typeof(DettaglioSinonimo)).Assembly;
+            var assembly = typeof(DettaglioSinonimo).GetTypeInfo().Assembly;
             // The script is an embedded resource; if the name doesn't match, the stream is null
             // and the StreamReader constructor throws.
             using (var reader = new StreamReader(assembly.GetManifestResourceStream("SelnoTra.DettaglioSinonimoRisorse.javascript.js")))
@@ -199,7 +199,7 @@ namespace SelnoTra
         /// </summary>
         bool HaGeosinonimo(Sinonimo lemma)
         {
-            var assembly = IntrospectionExtensions.GetTypeInfo(typeof(DettaglioSinonimo)).Assembly;
+            var assembly = typeof(DettaglioSinonimo).GetTypeInfo().Assembly;
             Stream stream = assembly.GetManifestResourceStream("SelnoTra.sqldb.geoSinonimi.json");
 
             string text = "";
@@ -210,10 +210,10 @@ namespace SelnoTra
 
             var list = JsonConvert.DeserializeObject<List<Modelli.geoSinonimoJson>>(text);
 
-            List<Modelli.geoSinonimoJson> geoSinonimo1 = list.Where(s => s.Id == lemma.li).ToList();
-            if (geoSinonimo1.Count > 0)
+            List<Modelli.geoSinonimoJson> geoSinonimi = list.Where(s => s.Id == lemma.li).ToList();
+            if (geoSinonimi.Count > 0)
             {
-                imgPathGeosinonimo = geoSinonimo1[0].ImgPath;
+                imgPathGeosinonimo = geoSinonimi[0].ImgPath;
                 return true;
             }
             return false;
@@ -221,28 +221,28 @@ namespace SelnoTra
 
         private void AggiungiAiPreferiti(object sender, EventArgs e)
         {
-            var selectedList = (Sinonimo)BindingContext;
-            Console.WriteLine("id = " + selectedList.li + " - Lemma = " + selectedList.lm);
+            var lemma = (Sinonimo)BindingContext;
+            Console.WriteLine("id = " + lemma.li + " - Lemma = " + lemma.lm);
             // Toggle: the li is removed if present, otherwise added; either way the list is
             // re-sorted, saved through Preferiti, the star icon swapped and a toast shown.
-            if (pref.Contains(selectedList.li))
+            if (pref.Contains(lemma.li))
             {
-                pref.Remove(selectedList.li);
+                pref.Remove(lemma.li);
                 pref = pref.OrderBy(p => p).ToList();
-                var z = JsonConvert.SerializeObject(pref);
-                Preferiti = z;
+                var nuoviPreferiti = JsonConvert.SerializeObject(pref);
+                Preferiti = nuoviPreferiti;
                 Preferito.Icon = "ic_star_border_black_24dp.png";
-                Console.WriteLine(z);
+                Console.WriteLine(nuoviPreferiti);
                 CrossToastPopUp.Current.ShowToastMessage("Lemma rimosso dai Preferiti");
             }
             else
             {
-                pref.Add(selectedList.li);
+                pref.Add(lemma.li);
                 pref = pref.OrderBy(p => p).ToList();
-                var z = JsonConvert.SerializeObject(pref);
-                Preferiti = z;
+                var nuoviPreferiti = JsonConvert.SerializeObject(pref);
+                Preferiti = nuoviPreferiti;
                 Preferito.Icon = "star_gold.png";
-                Console.WriteLine(z);
+                Console.WriteLine(nuoviPreferiti);
                 CrossToastPopUp.Current.ShowToastMessage("Lemma aggiunto ai Preferiti");
 
             }
@@ -250,13 +250,13 @@ namespace SelnoTra
 
         void AggiungiAllaCronologia()
         {
-            var selectedList = (Sinonimo)BindingContext;
+            var lemma = (Sinonimo)BindingContext;
 
             // History is a JSON array in Risorse.Cronologia, and a blank value means no history
             // yet. Each visit is appended with no duplicate check, so a revisited entry appears
             // more than once.
             List<string> cron = string.IsNullOrWhiteSpace(Risorse.Cronologia) ? new List<string>() : JsonConvert.DeserializeObject<List<string>>(Risorse.Cronologia);
-            cron.Add(selectedList.li);
+            cron.Add(lemma.li);
             var nuovaCronologia = JsonConvert.SerializeObject(cron);
 
             Risorse.Cronologia = nuovaCronologia;
@@ -343,7 +343,7 @@ namespace SelnoTra
                     if (totalX > 150)
                     {
                         int j = 0;
-                        if ((int.TryParse(indice, out j)))
+                        if (int.TryParse(indice, out j))
                         {
                             // The new number is zero-padded to the old width: "0042" becomes
                             // "0041", and "0010" becomes "0009".
@@ -354,7 +354,7 @@ namespace SelnoTra
                     if (totalX < -150)
                     {
                         int i = 0;
-                        if ((int.TryParse(indice, out i)))
+                        if (int.TryParse(indice, out i))
                         {
                             i++;
                             newli = i.ToString().PadLeft(indice.Length, '0');
@@ -478,7 +478,7 @@ namespace SelnoTra
                 if (e.Url == "http://lemmaprecedente.it/") //porto messo - perchè con "lemma precedente" torno indietro di un lemma
                 {
                     int i = 0;
-                    if ((int.TryParse(indice, out i)))
+                    if (int.TryParse(indice, out i))
                     {
                         i--;
                         newli = i.ToString().PadLeft(indice.Length, '0');
@@ -487,7 +487,7 @@ namespace SelnoTra
                 else if (e.Url == "http://lemmasuccessivo.it/")
                 {
                     int j = 0;
-                    if ((int.TryParse(indice, out j)))
+                    if (int.TryParse(indice, out j))
                     {
                         j++;
                         newli = j.ToString().PadLeft(indice.Length, '0');
