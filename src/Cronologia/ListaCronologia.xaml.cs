@@ -28,7 +28,7 @@ namespace SelnoTra.Cronologia
 
         protected override async void OnAppearing()
         {
-            var sinonimi = await _connection.QueryAsync<Sinonimo>($"select * from a");
+            var sinonimi = await _connection.QueryAsync<Sinonimo>("select * from a");
             Risorse.Cronologia = JsonConvert.SerializeObject(new List<string> { "a_000001", "a_000002", "a_000003", "a_000004", "a_000005" });
             _cron = JsonConvert.DeserializeObject<List<string>>(Risorse.Cronologia);
             // Rows keep the order in which table a returns them, not the order of the history
@@ -45,8 +45,8 @@ namespace SelnoTra.Cronologia
             {
                 return;
             }
-            var su = e.SelectedItem as Sinonimo;
-            await Navigation.PushAsync(new DettaglioSinonimo(su));
+            var lemma = e.SelectedItem as Sinonimo;
+            await Navigation.PushAsync(new DettaglioSinonimo(lemma));
             // Clearing the selection lets the same row be picked again. Clearing also raises
             // ItemSelected with null, which the check above ignores.
             paroleListView.SelectedItem = null;

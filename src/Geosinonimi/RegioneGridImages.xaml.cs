@@ -276,14 +276,14 @@ namespace SelnoTra.Geosinonimi
                 });
                 // An AbsoluteLayout is used so the label can sit over the image inside a single
                 // grid cell.
-                var Layout = new AbsoluteLayout();
+                var layout = new AbsoluteLayout();
                 // Proportional bounds (1,1,1,1) with AbsoluteLayoutFlags.All make the child span
                 // the whole layout. Image and label therefore share one area, and the label, added
                 // second, draws on top.
-                Layout.Children.Add(widget, new Rectangle(1, 1, 1, 1), AbsoluteLayoutFlags.All);
+                layout.Children.Add(widget, new Rectangle(1, 1, 1, 1), AbsoluteLayoutFlags.All);
                 // Text is centred horizontally and aligned to the bottom edge of the label's area,
                 // with a dark, nearly opaque background.
-                Layout.Children.Add(new Label
+                layout.Children.Add(new Label
                 {
                     Text = regionale,
                     Margin = new Thickness(0),
@@ -296,7 +296,7 @@ namespace SelnoTra.Geosinonimi
                     Opacity = 0.95
                 }, new Rectangle(1, 1, 1, 1), AbsoluteLayoutFlags.All);
                 //lo aggiungo alla Grid
-                grid.Children.Add(Layout, i, j);
+                grid.Children.Add(layout, i, j);
                 //mi preparo per la prossima volta
                 i++; //incremento la colonna
                 // After the third tile in a row, the next tile moves to column 0 of the next row.
@@ -317,8 +317,8 @@ namespace SelnoTra.Geosinonimi
         /// </summary>
         public async void OnGridClicked(string id, string imgPath)
         {
-            var su = (await _connection.QueryAsync<Sinonimo>($"select * from {id[0]} where li = ?", id))[0];
-            await Navigation.PushAsync(new DettaglioGeosinonimo(su, imgPath));
+            var lemma = (await _connection.QueryAsync<Sinonimo>($"select * from {id[0]} where li = ?", id))[0];
+            await Navigation.PushAsync(new DettaglioGeosinonimo(lemma, imgPath));
         }
 
         /// <summary>
@@ -336,10 +336,9 @@ namespace SelnoTra.Geosinonimi
             {
                 text = reader.ReadToEnd();
             }
-            var items = new List<geoSinonimoJson>();
             // Each element of the JSON array becomes one geoSinonimoJson, in the order of the
             // array, which is also the grid order.
-            items = JsonConvert.DeserializeObject<List<geoSinonimoJson>>(text); //carico il json nella lista
+            var items = JsonConvert.DeserializeObject<List<geoSinonimoJson>>(text); //carico il json nella lista
             return items;
         }
     }

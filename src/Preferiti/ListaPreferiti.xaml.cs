@@ -31,12 +31,12 @@ namespace SelnoTra.Preferiti
 
         protected async override void OnAppearing()
         {
-            var _pList = await _connection.QueryAsync<Sinonimo>("select * from a");
+            var sinonimi = await _connection.QueryAsync<Sinonimo>("select * from a");
             _pref = JsonConvert.DeserializeObject<List<String>>(Risorse.Preferiti) ?? new List<String>();
             // For example, with Risorse.Preferiti set to ["12","40"], only rows whose li is "12"
             // or "40" survive, in query order; with nothing stored, none does.
-            List<Sinonimo> r = _pList.Where(s => _pref.Contains(s.li)).ToList();
-            _sinonimiPreferiti = new ObservableCollection<Sinonimo>(r);
+            List<Sinonimo> sinonimiFiltrati = sinonimi.Where(s => _pref.Contains(s.li)).ToList();
+            _sinonimiPreferiti = new ObservableCollection<Sinonimo>(sinonimiFiltrati);
             paroleListView.ItemsSource = _sinonimiPreferiti;
             base.OnAppearing();
         }
