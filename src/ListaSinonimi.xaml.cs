@@ -200,7 +200,7 @@ namespace SelnoTra
             else
             {
                 // A fresh set of groups is built on each call, so removed favourites disappear.
-                var alphaGroupChannel = new ObservableCollection<AlphabeticGroup> {
+                var alphaGroupPreferiti = new ObservableCollection<AlphabeticGroup> {
                     new AlphabeticGroup("A", "A"),
                     new AlphabeticGroup("B", "B"),
                     new AlphabeticGroup("C", "C"),
@@ -243,10 +243,10 @@ namespace SelnoTra
                 foreach (var s in preferitiList)
                 {
                     // Grouping uses the first character of the row's lm value, not the identifier.
-                    alphaGroupChannel[Metodi.ConvertiLetteraAIndice(s.lm[0])].Add(s);
+                    alphaGroupPreferiti[Metodi.ConvertiLetteraAIndice(s.lm[0])].Add(s);
                 }
 
-                paroleListView.ItemsSource = alphaGroupChannel;
+                paroleListView.ItemsSource = alphaGroupPreferiti;
                 paroleListView.IsVisible = true;
             }
 
@@ -282,16 +282,16 @@ namespace SelnoTra
                 }
 
                 // History is shown as one group, titled "Cronologia" with the short name "Cron".
-                var alphaGroupChannel = new ObservableCollection<AlphabeticGroup>
+                var alphaGroupCronologia = new ObservableCollection<AlphabeticGroup>
                 {
                     new AlphabeticGroup("Cronologia", "Cron"),
                 };
 
                 foreach (var s in cronologiaList)
                 {
-                    alphaGroupChannel[0].Add(s);
+                    alphaGroupCronologia[0].Add(s);
                 }
-                paroleListView.ItemsSource = alphaGroupChannel;
+                paroleListView.ItemsSource = alphaGroupCronologia;
                 paroleListView.IsVisible = true;
             }
 

@@ -112,8 +112,8 @@ namespace SelnoTra.HomeTabs
                 return;
             }
 
-            Sinonimo li = e.SelectedItem as Sinonimo;
-            await Navigation.PushAsync(new DettaglioSinonimo(li, false)); // apro la pagina di dettaglio del sinonimo
+            Sinonimo lemma = e.SelectedItem as Sinonimo;
+            await Navigation.PushAsync(new DettaglioSinonimo(lemma, false)); // apro la pagina di dettaglio del sinonimo
             // Clearing the selection lets the same row be tapped again, and the null event this
             // raises is stopped by the check above.
             recentiListView.SelectedItem = null;

@@ -87,7 +87,6 @@ namespace SelnoTra.HomeTabs
             Modelli.Risorse.Recenti = daSalvare;
             Console.WriteLine(daSalvare);
             
-            selectedLemma = e.SelectedItem as Sinonimo;
             await Navigation.PushAsync(new DettaglioSinonimo(selectedLemma, false));
 
             ((ListView)sender).SelectedItem = null;
