@@ -44,9 +44,9 @@ namespace SelnoTra.Geosinonimi
                 // handler, which checks _modale, reacts to drags. A tap then closes the popup
                 // instead of opening another one.
                 nomeLemmaContainer.GestureRecognizers.Clear();
-                var tapge = new TapGestureRecognizer();
-                tapge.Tapped += (s, e) => { ChiudiPopupDaGeosinonimo(null, null); };
-                nomeLemmaContainer.GestureRecognizers.Add(tapge);
+                var tapGesture = new TapGestureRecognizer();
+                tapGesture.Tapped += (s, e) => { ChiudiPopupDaGeosinonimo(null, null); };
+                nomeLemmaContainer.GestureRecognizers.Add(tapGesture);
                 frecciaApriModale.IsVisible = false;
             }
 
